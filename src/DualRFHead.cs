@@ -238,15 +238,22 @@ namespace DualRFHeadUSB
                     else if (strAccu.StartsWith("PARM: "))
                     {
                         Console.WriteLine("PARM::=[" + strAccu + "]");
-                        var tmp = strAccu.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                        var identifier = tmp[1].Substring(0, tmp[1].IndexOf('=')).Trim();
-                        var parm = tmp[1].Substring(tmp[1].IndexOf('=') + 1).Trim();
+                        try
+                        {
+                            var tmp = strAccu.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                            var identifier = tmp[1].Substring(0, tmp[1].IndexOf('=')).Trim();
+                            var parm = tmp[1].Substring(tmp[1].IndexOf('=') + 1).Trim();
 
-                        ParameterArgs er = new ParameterArgs();
-                        er.identifier = identifier;
-                        er.value = double.Parse(parm, new CultureInfo("en-US").NumberFormat);
+                            ParameterArgs er = new ParameterArgs();
+                            er.identifier = identifier;
+                            er.value = double.Parse(parm, new CultureInfo("en-US").NumberFormat);
 
-                        OnParameter(er);
+                            OnParameter(er);
+                        }
+                        catch (Exception ex)
+                        {
+                            Console.WriteLine("Dual RF Head, bad parameter line! Exception=" + ex.Message);
+                        }
                     }
 
                     // The accumulator is cleared after every carriage return, whether the line was

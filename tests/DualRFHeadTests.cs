@@ -78,6 +78,8 @@ namespace DualRFHeadUSB.Tests
         public void CommandReachesHeadAndItsAnswerRaisesParameter()
         {
             var dualRFHead = Open();
+            Type("PARM: GAIN");
+            Type("PARM: GAIN=high");
             Assert.True(dualRFHead.sendData("GAIN=2.5\r"));
 
             Assert.True(printed.TryTake(out string received, Timeout));
