@@ -80,7 +80,7 @@ namespace DualRFHeadUSB
                     return serialport.IsOpen;
                 }
             }
-            catch (IOException ex)
+            catch (Exception ex)
             {
                 Console.WriteLine("Dual RF Head, could not open port! Exception=" + ex.Message);
                 return false;

@@ -96,6 +96,7 @@ namespace DualRFHeadUSB.Tests
             var unopened = new DualRFHead();
             Assert.False(unopened.sendData("GAIN=2.5\r"));
             Assert.False(unopened.initCommunication(path + "-missing", 115200));
+            Assert.False(unopened.initCommunication("", 115200));
 
             var first = Open();
             Assert.False(first.initCommunication(path, 115200));
