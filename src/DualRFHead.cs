@@ -317,6 +317,7 @@ namespace DualRFHeadUSB
                 catch (Exception ex)
                 {
                     Console.WriteLine("Dual RF Head Senddata:" + ex);
+                    return false;
                 }
             }
             return true;
